@@ -32,8 +32,8 @@ public class BGSoundScript : MonoBehaviour
 	
 	public void ToggleSound()
 	{
-		// A missing Muted key counts as 1, so the first toggle writes 0.
-		if (PlayerPrefs.GetInt("Muted" , 1) == 1)
+		// A missing Muted key counts as 0 (sound on), as SoundScript reads it, so the first toggle mutes.
+		if (PlayerPrefs.GetInt("Muted" , 0) == 1)
 		{
             		PlayerPrefs.SetInt("Muted", 0);
 		}

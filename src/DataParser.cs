@@ -61,6 +61,7 @@ public class DataParser : MonoBehaviour
 		// levelNo is a zero-based index into the '|' segments, so level 1 is the second segment.
 		// An index at or past the count throws IndexOutOfRangeException.
 		levelData = allLevelData [levelNo].Split (cha);
+		levelDataLsit = new List<string> (levelData);
 	}
 	
 	public string GetCharacter (string colString)
