@@ -15,6 +15,7 @@ public static class Host
 	public static void Main ()
 	{
 		Boot ();
+		Engine.Frame ();
 		Console.WriteLine (Screen ());
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine ()) != null) {
