@@ -455,7 +455,7 @@ namespace UnityEngine
 
 		static IEnumerable<CircleCollider2D> Colliders ()
 		{
-			return objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<CircleCollider2D> ().Where (c => c.enabled).ToList ();
+			return objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<CircleCollider2D> ().Where (c => c.enabled);
 		}
 
 		/// <summary>Trigger messages for overlapping circles where either object has a Rigidbody2D.</summary>

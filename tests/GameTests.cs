@@ -32,11 +32,12 @@ public class GameTests
 	static string Said => string.Join ("\n", Engine.Output);
 	static string TextOf (string name) => GameObject.Find (name).GetComponent<Text> ().text;
 
+	static string DataLevel => File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "Resources", "DataLevel.txt"));
+
 	/// <summary>Level N of the shipped DataLevel resource: words, rows, columns, letters.</summary>
 	static string[][] LevelData (int level)
 	{
-		string text = File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "Resources", "DataLevel.txt"));
-		return text.Split ('!') [level - 1].Split ('|').Skip (1).Select (f => f.Split (',')).ToArray ();
+		return DataLevel.Split ('!') [level - 1].Split ('|').Skip (1).Select (f => f.Split (',')).ToArray ();
 	}
 
 	/// <summary>The drag command along word i of a level, from its first letter to its last.</summary>
@@ -284,8 +285,7 @@ public class GameTests
 	{
 		DataParser parser = new GameObject ("parser").AddComponent<DataParser> ();
 		Run ("wait 0.1");
-		string text = File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "Resources", "DataLevel.txt"));
-		Assert.Equal (text.Split ('|'), parser.GetAllLevel ());
+		Assert.Equal (DataLevel.Split ('|'), parser.GetAllLevel ());
 		Assert.Equal (LevelData (1) [1], parser.GetLevelData (2));
 		Assert.Equal ("B", parser.GetCharacter ("B12"));
 		Assert.Equal (12, parser.GetNumber ("B12"));
