@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 public class File_Reading : MonoBehaviour {
 
-    public string fileName;
+    public string fileName = "DataLevel";
     public List<string> arrayOfallLevelData = new List<string>();
     string[] splited_selected_level_data;
     public string[] Combinations;
@@ -44,7 +44,7 @@ public class File_Reading : MonoBehaviour {
 		// Levels in the file are separated by '!'.
 		char cha = '!';
 		string text;
-		TextAsset levelDataTxtFile = Resources.Load("DataLevel") as TextAsset;
+		TextAsset levelDataTxtFile = Resources.Load(fileName) as TextAsset;
 		text = levelDataTxtFile.text;
 		string[] allLevelData = text.Split (cha);
 

@@ -232,6 +232,8 @@ public class Grid : MonoBehaviour {
 
 	public void Goback(){
 		StartCoroutine ("soundPlay");
+		// This runs right away, so the scaled delay in soundPlay can elapse after a pause.
+		Time.timeScale = 1;
 	
 	}
 
@@ -309,13 +311,13 @@ public class Grid : MonoBehaviour {
 		
 		Time.timeScale = 1;
 		// This advances the saved level for the current board size and wraps within its range:
-		// key6 50→1, key9 70→51, key12 76→71, key15 78→76. A missing key reads as 0.
+		// key6 51→1, key9 71→51, key12 76→71, key15 78→76. A missing key reads as 0.
 		switch (passGrid.grid) {
 		case 6:
 			
 			value = PlayerPrefs.GetInt ("key6");
 			value++;
-			if (value ==50) {
+			if (value ==51) {
 				value = 1;
 
 			}
@@ -325,7 +327,7 @@ public class Grid : MonoBehaviour {
 			
 			value = PlayerPrefs.GetInt ("key9");
 			value++;
-			if (value == 70) {
+			if (value == 71) {
 				value = 51;
 
 			}

@@ -223,13 +223,12 @@ public class line_renderer : MonoBehaviour
         {
 
             CreateCircleCollider();
-            // Looks up by currLines although the collider was named with currColl; the two
-            // counters advance separately.
-            Line_Coll = GameObject.Find("line_coll" + currLines);
+            // The collider just created: CreateCircleCollider named it with currColl before advancing it.
+            Line_Coll = GameObject.Find("line_coll" + (currColl - 1));
             Line_Coll.transform.localPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             // A line is only started when the collider reports touching a letter; otherwise the
-            // drag draws nothing.
+            // drag draws nothing and the collider is removed.
             if (collision)
             {
                 createLine();
@@ -251,6 +250,10 @@ public class line_renderer : MonoBehaviour
                 line.SetPosition(0, startPos);
                 line.SetPosition(1, startPos);
 
+            }
+            else
+            {
+                Destroy(Line_Coll);
             }
         }
     }
@@ -277,8 +280,8 @@ public class line_renderer : MonoBehaviour
         // Clearing line stops further Update branches until the next touch begins.
         line = null;
         collision = false;
-        // Advances so the next line and collider lookups use a new name; DestroyLine relies on
-        // this being one past the last line.
+        // Advances so the next line uses a new name; DestroyLine relies on this being one past the
+        // last line.
         currLines++;
     }
 
@@ -460,6 +463,7 @@ public class line_renderer : MonoBehaviour
         int d = currLines - 1;
         GameObject destroy = GameObject.Find("Line" + d);
         Destroy(destroy.gameObject);
+        Destroy(material);
     }
     
 }

@@ -261,7 +261,7 @@ namespace UnityEngine
 	}
 
 	public class Shader { public static Shader Find (string name) { return new Shader (); } }
-	public class Material
+	public class Material : Object
 	{
 		public Color32 color;
 		public Material (Shader shader) { }

@@ -130,6 +130,16 @@ public class GameTests
 		Assert.Contains ("sound: word complete line", Said);
 		LineRenderer line = Engine.objects.Select (g => g.GetComponent<LineRenderer> ()).Single (l => l);
 		Assert.Equal (line.material.color, GameObject.Find (level [0] [0]).GetComponent<Text> ().color);
+		Run ("tap Grid LoadMainMenu", "tap GridButtons pass9x9Grid");
+		Input.mousePosition = new Vector3 (5, 5, 0);
+		Input.buttonDown = Input.buttonHeld = true;
+		Engine.Frame ();
+		Input.buttonDown = Input.buttonHeld = false;
+		Input.buttonUp = true;
+		Engine.Frame ();
+		Input.buttonUp = false;
+		Run (DragWord (LevelData (51), 0));
+		Assert.True (GameObject.Find (LevelData (51) [0] [0]).GetComponent<Text> ().color.HasValue);
 	}
 
 	[Fact]
@@ -149,8 +159,8 @@ public class GameTests
 
 	[Theory]
 	[InlineData (6, "key6", 0, 2)]
-	[InlineData (6, "key6", 49, 1)]
-	[InlineData (9, "key9", 69, 51)]
+	[InlineData (6, "key6", 50, 1)]
+	[InlineData (9, "key9", 70, 51)]
 	[InlineData (12, "key12", 75, 71)]
 	[InlineData (15, "key15", 77, 76)]
 	public void NextLevelAdvancesAndWrapsTheSavedLevel (int size, string key, int saved, int next)
@@ -194,6 +204,8 @@ public class GameTests
 	{
 		Play (6);
 		Run ("tap Grid Goback");
+		Assert.Equal ("levelmanager", Scene);
+		Run ("tap GridButtons pass6x6Grid", "tap Grid PauseLevel", "tap Grid Goback");
 		Assert.Equal ("levelmanager", Scene);
 		Run ("tap GridButtons pass6x6Grid", "tap Grid LoadMainMenu");
 		Assert.Equal ("levelmanager", Scene);
