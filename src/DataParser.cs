@@ -8,7 +8,7 @@ public class DataParser : MonoBehaviour
 	private string[] allLevelData;
 	private string[] levelData;
 	private TextAsset levelDataTxtFile;
-	List<string> levelDataLsit = new List<string> ();
+	List<string> levelDataList = new List<string> ();
 	
 	// Use this for initialization
 	void Start ()
@@ -51,7 +51,7 @@ public class DataParser : MonoBehaviour
 		ParseLevelData (levelNo);
 		PrintSpecificLevelData ();
 		
-		return levelDataLsit;
+		return levelDataList;
 	}
 	
 	void ParseLevelData (int levelNo)
@@ -61,7 +61,7 @@ public class DataParser : MonoBehaviour
 		// levelNo is a zero-based index into the '|' segments, so level 1 is the second segment.
 		// An index at or past the count throws IndexOutOfRangeException.
 		levelData = allLevelData [levelNo].Split (cha);
-		levelDataLsit = new List<string> (levelData);
+		levelDataList = new List<string> (levelData);
 	}
 	
 	public string GetCharacter (string colString)
@@ -83,7 +83,7 @@ public class DataParser : MonoBehaviour
 	
 	void PrintSpecificLevelData ()
 	{
-		foreach (string data in levelDataLsit) {
+		foreach (string data in levelDataList) {
 			print ("the character is :" + GetCharacter (data));
 			print ("the number is :" + GetNumber (data));
 		}

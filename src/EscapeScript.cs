@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class EscapeScript : MonoBehaviour 
 {
-	public static bool isRatus = false;
+	public static bool isRateUs = false;
 	public bool isMainMenu;
 	public GameObject rateUsDialog,quitdialog;
 	public bool showExitDb;
@@ -26,7 +26,7 @@ public class EscapeScript : MonoBehaviour
 			{
 			}
 
-			isRatus = !isRatus;
+			isRateUs = !isRateUs;
 			// A missing "Rated" key reads as 0, so back toggles the dialog until a nonzero value
 			// is stored.
 			if (PlayerPrefs.GetInt ("Rated") == 0) 

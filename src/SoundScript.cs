@@ -12,7 +12,7 @@ public class SoundScript : MonoBehaviour {
 
 	void Start () {
 		music = FindObjectOfType<BGSoundScript>();
-		UpdaateVolumeIcon ();
+		UpdateVolumeIcon ();
 	}
 	
 
@@ -26,7 +26,7 @@ public class SoundScript : MonoBehaviour {
         StartCoroutine("soundPlay");
 	}
 
-    void UpdaateVolumeIcon()
+    void UpdateVolumeIcon()
     {
         // A missing Muted key reads as 0, so sound is on by default.
         if (PlayerPrefs.GetInt("Muted", 0) == 0)
@@ -54,6 +54,6 @@ public class SoundScript : MonoBehaviour {
         AudioSource.PlayClipAtPoint(clickSound, transform.position);
         yield return new WaitForSeconds(0.3f);
         music.ToggleSound();
-        UpdaateVolumeIcon();
+        UpdateVolumeIcon();
     }
 }

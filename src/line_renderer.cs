@@ -17,7 +17,7 @@ public class line_renderer : MonoBehaviour
     private GameObject Line_Coll;
     private bool checkWord;
     public Color32[] LineCompleteColor;
-    private int random_cologet;
+    private int randomColorIndex;
     private int wordFounds;
     private string word = string.Empty;
     private GameObject panel;
@@ -66,8 +66,8 @@ public class line_renderer : MonoBehaviour
         Time.timeScale = 1;
         // Index into the 32-entry colour table; Range's upper bound is exclusive, so this stays
         // within 0..31.
-        random_cologet = Random.Range(0, 32);
-        randomColors.Add(random_cologet);
+        randomColorIndex = Random.Range(0, 32);
+        randomColors.Add(randomColorIndex);
         // Delayed by one second so wordGrid.wordArray is filled before it is copied; a drag
         // released earlier finds no words.
         Invoke("wordArryInvoke", 1);
@@ -102,9 +102,9 @@ public class line_renderer : MonoBehaviour
             // final name and index when DestroyLine looks it up.
             OnTouchEnded();
 
-            foreach (var charater in highlightedChar)
+            foreach (var character in highlightedChar)
             {
-                word = word + charater[0];
+                word = word + character[0];
             }
 
             for (int i = 0; i < arrayOfWords.Count; i++)
@@ -124,7 +124,7 @@ public class line_renderer : MonoBehaviour
                     sounds.GetComponent<AudioSource>().Play();
 
                     checkCollsion.firstWordFound = false;
-                    wordgrid.colorTheSearchedWord(word, LineCompleteColor[random_cologet]);
+                    wordgrid.colorTheSearchedWord(word, LineCompleteColor[randomColorIndex]);
                     if (checkCollsion.firstWord != null || checkCollsion.lastWord != null)
                     {
                         checkCollsion.firstWord = null;
@@ -185,7 +185,7 @@ public class line_renderer : MonoBehaviour
                 }
                 // Steps the colour index back after a miss; this can reach -1 when the index was 0
                 // and is re-rolled on the next line.
-                random_cologet = random_cologet - 1;
+                randomColorIndex = randomColorIndex - 1;
 
             }
         }
@@ -203,7 +203,7 @@ public class line_renderer : MonoBehaviour
                     arrayOfWords.RemoveAt(i);
                     wordFounds++;
                     checkCollsion.firstWordFound = false;
-                    wordgrid.colorTheSearchedWord(word, LineCompleteColor[random_cologet]);
+                    wordgrid.colorTheSearchedWord(word, LineCompleteColor[randomColorIndex]);
                     break;
                 }
                 else
@@ -371,26 +371,26 @@ public class line_renderer : MonoBehaviour
 
     void createLine()
     {
-        random_cologet = Random.Range(0, 32);
+        randomColorIndex = Random.Range(0, 32);
 
 
         for (int j = 0; j < randomColors.Count; j++)
         {
-            print(randomColors[j] + "..........." + random_cologet);
+            print(randomColors[j] + "..........." + randomColorIndex);
 
             // Compares the whole list to an int, so this test is always false and the colour is
             // never re-rolled here.
-            if (randomColors.Equals(random_cologet))
+            if (randomColors.Equals(randomColorIndex))
             {
-                random_cologet = Random.Range(0, 32);
-                randomColors.Add(random_cologet);
+                randomColorIndex = Random.Range(0, 32);
+                randomColors.Add(randomColorIndex);
             }
         }
 
 
         line = new GameObject("Line" + currLines).AddComponent<LineRenderer>();
         material = new Material(Shader.Find("Sprites/Default"));
-        material.color = LineCompleteColor[random_cologet];
+        material.color = LineCompleteColor[randomColorIndex];
 
         line.GetComponent<Renderer>().material = material;
 

@@ -40,11 +40,11 @@ public class passGrid : MonoBehaviour {
     {
         AudioSource.PlayClipAtPoint(clickSound, transform.position);
         yield return new WaitForSeconds(0.3f);
-        AAddCalls();
+        AdCalls();
         Application.LoadLevel("Level");
     }
 
-    void AAddCalls()
+    void AdCalls()
     {
         // A missing key reads as 0, so ads show until RemoveAds is set to non-zero.
         if (PlayerPrefs.GetInt("RemoveAds") == 0)
