@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 /// <summary>
-/// Skeleton Class Which Parses level data from a text resource.
+/// Parses level data from a text resource.
 /// </summary>
  
 
@@ -50,11 +50,8 @@ public class File_Reading : MonoBehaviour {
 
 
 
-		int j = 0;
-
 		for (int i = 0; i < allLevelData.Length; i++) {
 			arrayOfallLevelData.Add (allLevelData [i]);
-			j++;
 		}
 		// Each grid size keeps its own 1-based level number. It is seeded on first use: 6 starts
 		// at 1, 9 at 51, 12 at 71, 15 at 76. Any other grid leaves key at 0, and the index -1
@@ -128,10 +125,9 @@ public class File_Reading : MonoBehaviour {
    public string[] getWordsString(string wordsArray)
     {
         
-        string[] splitedString,splitedFinalWords;
-        string tempString = wordsArray;
+        string[] splitedString;
         char cha=',';
-        splitedString=tempString.Split(cha);
+        splitedString=wordsArray.Split(cha);
 		return splitedString;
     }
 
