@@ -222,9 +222,8 @@ public class line_renderer : MonoBehaviour
         if (line == null)
         {
 
+            // CreateCircleCollider leaves the collider it makes in Line_Coll.
             CreateCircleCollider();
-            // The collider just created: CreateCircleCollider named it with currColl before advancing it.
-            Line_Coll = GameObject.Find("line_coll" + (currColl - 1));
             Line_Coll.transform.localPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             // A line is only started when the collider reports touching a letter; otherwise the
